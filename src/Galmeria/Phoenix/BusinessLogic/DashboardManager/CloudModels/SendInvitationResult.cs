@@ -16,6 +16,7 @@ namespace Galmeria.Phoenix.BusinessLogic.DashboardManager.CloudModels
         public LinkingCodeDto InvitationCode { get; }
     }
 
+    [System.Serializable]
     public class GetInvitationStatusResult
     {
         public GetInvitationStatusResult(InvitationStatusDto invitationStatus, LinkingCodeDto linkingCode)

@@ -7,6 +7,7 @@ namespace Galmeria.Phoenix.BusinessLogic.DashboardManager.Models
     /// Unlike the DTO, this type enforces non-empty parts at construction, though the public
     /// setters can still change them later.
     /// </summary>
+    [Serializable]
     [DebuggerDisplay("{" + nameof(CountryPrefix) + "} {" + nameof(NumberWithoutCountryPrefix) + "}")]
     public class PhoneNumber
     {
