@@ -14,15 +14,13 @@ namespace Syrora.Dashboard.BackendForFrontend.FittingSoftware.V1.Models.Response
         }
         public Generic500Response(string title, Exception exception)
         {
-            // A null exception is rejected here, so the null-conditional below never yields null
-            // from this branch.
             if (exception == null)
             {
-                throw new ArgumentNullException("exception");
+                throw new ArgumentNullException(nameof(exception));
             }
 
             Title = title ?? throw new ArgumentNullException(nameof(title));
-            Details = exception?.Message;
+            Details = exception.Message;
         }
 
         public Generic500Response(string title, string details = null)
